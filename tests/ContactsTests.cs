@@ -29,17 +29,10 @@ namespace MenuDrivenContactsApp.Tests
             }
         }
 
-        private static string NewFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         [Fact]
         public void CreatedContactsAreShown()
         {
-            string output = Run(NewFolder(), "1\nAda\n123456789012345678901234567890\n3\n1\nBob\n42\n2\n");
+            string output = Run(Directory.CreateTempSubdirectory().FullName, "1\nAda\n123456789012345678901234567890\n3\n1\nBob\n42\n2\n");
 
             Assert.Contains("Name: Ada", output);
             Assert.Contains("Phone No: 123456789012345678901234567890", output);
@@ -50,7 +43,7 @@ namespace MenuDrivenContactsApp.Tests
         [Fact]
         public void ContactsAreKeptBetweenRuns()
         {
-            string folder = NewFolder();
+            string folder = Directory.CreateTempSubdirectory().FullName;
             Run(folder, "1\nAda\n1\n1\nBob\n2\n");
 
             string output = Run(folder, "1\nCy\n3\n2\n");
@@ -63,7 +56,7 @@ namespace MenuDrivenContactsApp.Tests
         [Fact]
         public void FileWithAnotherTypeIsRefused()
         {
-            string folder = NewFolder();
+            string folder = Directory.CreateTempSubdirectory().FullName;
             Run(folder, "1\nAda\n1\n");
             string file = Path.Combine(folder, DataFile);
             string data = Encoding.Latin1.GetString(File.ReadAllBytes(file));
