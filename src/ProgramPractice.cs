@@ -40,7 +40,7 @@ namespace MenuDrivenContactsApp
         private static void CreateContacts()
         {
             string input = "";
-            while (input != "exit")
+            while (input != "exit" && input != null)
             {
                 Console.Write("\nPlease enter your choice: ");
                 input = Console.ReadLine();
@@ -64,7 +64,13 @@ namespace MenuDrivenContactsApp
             Console.Write("\nEnter Name: ");
             p.Name = Console.ReadLine();
             Console.Write("\nEnter Phone Number: ");
-            p.PhoneNo = BigInteger.Parse(Console.ReadLine());
+            BigInteger phoneNo;
+            if (!BigInteger.TryParse(Console.ReadLine(), out phoneNo))
+            {
+                Console.WriteLine("\nInvalid phone number: the contact is not saved.");
+                return;
+            }
+            p.PhoneNo = phoneNo;
             peoples.Add(p);
             SerializeData(peoples);
         }

@@ -32,12 +32,14 @@ namespace MenuDrivenContactsApp.Tests
         [Fact]
         public void CreatedContactsAreShown()
         {
-            string output = Run(Directory.CreateTempSubdirectory().FullName, "1\nAda\n123456789012345678901234567890\n3\n1\nBob\n42\n2\n");
+            string output = Run(Directory.CreateTempSubdirectory().FullName, "1\nAda\n123456789012345678901234567890\n3\n1\nEve\n555-0100\n1\nBob\n42\n2\n");
 
             Assert.Contains("Name: Ada", output);
             Assert.Contains("Phone No: 123456789012345678901234567890", output);
             Assert.Contains("Name: Bob", output);
             Assert.Contains("Phone No: 42", output);
+            Assert.Contains("Invalid phone number", output);
+            Assert.DoesNotContain("Name: Eve", output);
         }
 
         [Fact]
